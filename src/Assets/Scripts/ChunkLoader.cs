@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Threading.Tasks;
+
+public class ChunkLoader : MonoBehaviour
+{
+    GameObject[] Chunks;
+    GameObject Chunk;
+    public float Distance;
+
+    void FixedUpdate()
+    {
+        Loader();
+    }
+
+    async void Loader()
+    {
+        await Task.Delay(1000);
+        Chunks = GameObject.FindGameObjectsWithTag("Chunk");
+        foreach (GameObject chunk in Chunks)
+        {
+            Distance = gameObject.transform.position.x - chunk.transform.position.x + (transform.position.y - chunk.transform.position.y);
+            if (Distance < -10)
+            {
+                chunk.SetActive(false);
+            }
+            else
+            {
+                chunk.SetActive(true);
+            }
+        }
+    }
+}
