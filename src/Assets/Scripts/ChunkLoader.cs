@@ -9,13 +9,13 @@ public class ChunkLoader : MonoBehaviour
 
     void FixedUpdate()
     {
+        Chunks ??= GameObject.FindGameObjectsWithTag("Chunk");
         Loader();
     }
 
     async void Loader()
     {
         await Task.Delay(1000);
-        Chunks = GameObject.FindGameObjectsWithTag("Chunk");
         foreach (GameObject chunk in Chunks)
         {
             Distance = gameObject.transform.position.x - chunk.transform.position.x + (transform.position.y - chunk.transform.position.y);
