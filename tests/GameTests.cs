@@ -72,17 +72,18 @@ public class GameTests
     }
 
     [Fact]
-    public void ChunksFarAheadAreHiddenAndShownAgain()
+    public void FarChunksAreHiddenAndShownAgain()
     {
         Start("host");
         Frame();
-        Thread.Sleep(1200);
-        Assert.Equal(45, Shown());
-        for (int i = 0; i < 8; i++)
+        foreach (var (frames, shown) in new[] { (0, 69), (8, 81), (30, 0) })
         {
-            Frame(KeyCode.W, KeyCode.D);
+            for (int i = 0; i < frames; i++)
+            {
+                Frame(KeyCode.W, KeyCode.D);
+            }
+            Thread.Sleep(1200);
+            Assert.Equal(shown, Shown());
         }
-        Thread.Sleep(1200);
-        Assert.Equal(81, Shown());
     }
 }

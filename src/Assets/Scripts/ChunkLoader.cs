@@ -18,8 +18,8 @@ public class ChunkLoader : MonoBehaviour
         await Task.Delay(1000);
         foreach (GameObject chunk in Chunks)
         {
-            Distance = gameObject.transform.position.x - chunk.transform.position.x + (transform.position.y - chunk.transform.position.y);
-            if (Distance < -10)
+            Distance = Vector3.Distance(transform.position, chunk.transform.position);
+            if (Distance > 10)
             {
                 chunk.SetActive(false);
             }
