@@ -26,12 +26,6 @@ namespace MLAPI
     }
 }
 
-namespace MLAPI.Messaging
-{
-    public class RpcAttribute : System.Attribute { }
-    public enum RpcDelivery { }
-}
-
 namespace MLAPI.Connection
 {
     public class NetworkClient { }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using MLAPI;
-using RPC = MLAPI.Messaging.RpcAttribute;
-using RpcDelivery = MLAPI.Messaging.RpcDelivery;
 using UnityEngine.SceneManagement;
 
 public class NetworkMenu : NetworkBehaviour

@@ -1,8 +1,6 @@
 using UnityEngine;
 using MLAPI;
 using MLAPI.Connection;
-using RPC = MLAPI.Messaging.RpcAttribute;
-using RpcDelivery = MLAPI.Messaging.RpcDelivery;
 
 public class Player : NetworkBehaviour
 {
